@@ -1,0 +1,73 @@
+using Package.EventManager;
+using System.Text.RegularExpressions;
+using UnityEngine;
+using UnityEngine.UI;
+
+public class InputFieldCustomValidation : BaseMonoBehaviour
+{
+    #region Enum
+
+    public enum ValidationType
+    {
+        LettersOnly,
+        DigitsOnly
+    }
+
+    #endregion
+
+    #region Private Variables
+
+    private static readonly Regex lettersOnlyRegex = new Regex("^[A-Za-z]+$");
+    private static readonly Regex digitsOnlyRegex = new Regex("^[0-9]+$");
+    private InputField inputField;
+
+    #endregion
+
+    #region Public Variables
+
+    public ValidationType validation;
+
+    #endregion
+
+    #region Methods
+
+    protected override void PreInitialization()
+    {
+        base.PreInitialization();
+        inputField = GetComponent<InputField>();
+        if (inputField == null)
+        {
+            return;
+        }
+
+        // Built-in validation is turned off so that the regex below decides which characters are
+        // accepted.
+        inputField.characterValidation = InputField.CharacterValidation.None;
+        // The regex is chosen once at PreInitialization, so changing validation later has no
+        // effect.
+        Regex temp_regex = validation.Equals(ValidationType.LettersOnly) ? lettersOnlyRegex : digitsOnlyRegex;
+        inputField.onValueChanged.AddListener(delegate (string _name)
+            {
+                if (_name.Length.Equals(0))
+                {
+                    inputField.text = string.Empty;
+                    return;
+                }
+
+                // Only the last character is tested, because each change is assumed to add one
+                // character at the end. A pasted string or a character typed mid-text is not fully
+                // checked.
+                if (temp_regex.IsMatch(_name[_name.Length - 1].ToString()))
+                {
+                    return;
+                }
+
+                // Setting text fires onValueChanged again; the shortened string is then checked
+                // again by its new last character.
+                inputField.text = _name.Remove(_name.Length - 1);
+            }
+        );
+    }
+
+    #endregion
+}
