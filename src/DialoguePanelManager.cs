@@ -2,7 +2,7 @@ using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.UI;
-using CustomLibrary;
+using Package.CustomLibrary;
 using Package.EventManager.Implementation.ServerPattern;
 
 /// <summary>
@@ -57,7 +57,7 @@ public class DialoguePanelManager : BaseMonoBehaviour
     {
         base.AddListeners();
 
-        EventManager.ServerPattern.AddListener(DialoguePanelTopics.ShowNewPanel, ShowNewPanel);
+        EventManager.ServerPattern.AddListener(DialoguePanelTopics.ShowNewPanel, new CustomDelegate<string, Sprite>(ShowNewPanel));
         EventManager.ServerPattern.AddListener(DialoguePanelTopics.GetFadeTime, new CustomFunction<float>(
             () =>
             {

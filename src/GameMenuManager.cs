@@ -1,6 +1,6 @@
 using Package;
 using UnityEngine;
-using static CustomLibrary.UtilitiesGen;
+using static Package.CustomLibrary.UtilitiesGen;
 
 public class GameMenuManager : MonoBehaviour
 {

@@ -1,5 +1,5 @@
 using UnityEngine;
-using CustomLibrary;
+using Package.CustomLibrary;
 using Package.EventManager.Implementation.ServerPattern;
 using UnityEngine.SocialPlatforms;
 using UnityEngine.UI;

@@ -1,7 +1,7 @@
 using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;
-using CustomLibrary;
+using Package.CustomLibrary;
 using UnityEngine.UI;
 using UnityEngine.SceneManagement;
 using Package.EventManager.Implementation.ServerPattern;

@@ -1,5 +1,5 @@
 using UnityEngine;
-using CustomLibrary;
+using Package.CustomLibrary;
 using Package.EventManager.Implementation.ServerPattern;
 
 /// <summary>

@@ -1,6 +1,6 @@
 using UnityEngine;
 using UnityEngine.UI;
-using CustomLibrary;
+using Package.CustomLibrary;
 using Package.EventManager.Implementation.ServerPattern;
 
 public class NameInputFieldsManager : BaseMonoBehaviour

@@ -1,5 +1,5 @@
 using System;
-using Package.EventManager.ServerPattern;
+using Package.EventManager.Implementation.ServerPattern;
 using Package.CustomLibrary;
 using System.Collections;
 using UnityEngine;
@@ -58,7 +58,7 @@ public class ParticleToSpawn : MonoBehaviour, IPooledObject, IPointerDownHandler
             Debug.LogError($"{gameObject.name} has 'None' enum value\n");
             return;
         }
-        repo.myImage.sprite = EventManager.ServerPattern.Invoke<Sprite>(type.Equals(ParticleTypeEnum.GoodParticle) ? AllParticlesTopics.GetGoodParticleSprite : AllParticlesTopics.GetBadParticleSprite);
+        repo.myImage.sprite = EventManager.ServerPattern.Invoke<Sprite>(type.Equals(ParticleTypeEnum.GoodParticle) ? AllParticlesTopics.GetCurrentGoodParticleSprite : AllParticlesTopics.GetCurrentBadParticleSprite);
         Color temp_color = repo.myImage.color;
         temp_color.a = START_ALPHA_PERCENT / 100;
         repo.myImage.color = temp_color;

@@ -1,5 +1,5 @@
 using Package.CustomLibrary;
-using Package.EventManager.ServerPattern;
+using Package.EventManager.Implementation.ServerPattern;
 using UnityEngine;
 
 /// <summary>

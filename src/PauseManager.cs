@@ -1,7 +1,7 @@
 using System;
 using System.Collections;
 using Package.CustomLibrary;
-using Package.EventManager.ServerPattern;
+using Package.EventManager.Implementation.ServerPattern;
 using UnityEngine;
 using UnityEngine.UI;
 

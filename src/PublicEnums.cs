@@ -6,7 +6,7 @@ public enum AbstractPanelType
     /// <summary>
     /// Dialogue panel reference by name
     /// </summary>
-    Dialogue,
+    DialoguePanel,
 
     /// <summary>
     /// Information panel reference by name
@@ -762,4 +762,76 @@ public enum SortingOrder
     /// </summary>
     Ascending,  //A to Z
     Descending  //Z to A
+}
+
+/// <summary>
+/// Topics for the sound manager
+/// </summary>
+public enum SoundManagerTopics
+{
+    /// <summary>
+    /// Plays an effect clip on the effect source
+    /// Param: AudioClipName
+    /// </summary>
+    PlayEffect,
+
+    /// <summary>
+    /// Puts a music clip on the music source and plays it
+    /// Param: AudioClipName
+    /// Return: Coroutine
+    /// </summary>
+    SwitchMusic,
+
+    /// <summary>
+    /// Return: AudioSource of the music
+    /// </summary>
+    GetMusicSourceRequest,
+
+    /// <summary>
+    /// Return: AudioSource of the effects
+    /// </summary>
+    GetEffectSourceRequest
+}
+
+/// <summary>
+/// Topics for the particles' spawn
+/// </summary>
+public enum SpawnGeneratorTopics
+{
+    /// <summary>
+    /// Return: int, percentage distance from the top of the screen
+    /// </summary>
+    GetTopPercentage,
+
+    /// <summary>
+    /// Starts spawning the particles
+    /// </summary>
+    StartSpawn,
+
+    /// <summary>
+    /// Return: float, seconds a particle takes to travel its path
+    /// </summary>
+    GetPathSeconds
+}
+
+/// <summary>
+/// Topics for the black panel over the first scene
+/// </summary>
+public enum SwitchSceneFadeTopics
+{
+    /// <summary>
+    /// Hides the black panel
+    /// </summary>
+    FadeOut
+}
+
+/// <summary>
+/// Topics for the intro's dialogues
+/// </summary>
+public enum TutorialIntroTopics
+{
+    /// <summary>
+    /// Shows the next dialogue, or ends the intro after the last one
+    /// </summary>
+    IncreaseActivePanel
 }

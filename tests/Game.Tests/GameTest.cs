@@ -1,0 +1,47 @@
+using System;
+using System.IO;
+using System.Linq;
+using UnityEngine;
+using UnityEngine.SceneManagement;
+using Xunit;
+
+// The engine is one static world, so the tests take turns.
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+/// <summary>
+/// Each test gets a fresh engine, its own save folder, no signed-in user, and the device's lines.
+/// </summary>
+public abstract class GameTest : IDisposable
+{
+    readonly StringWriter output = new StringWriter();
+    protected readonly string dataPath = Path.Combine(Path.GetTempPath(), "game-test-" + Guid.NewGuid());
+
+    protected GameTest()
+    {
+        Directory.CreateDirectory(dataPath);
+        Environment.SetEnvironmentVariable("GAME_DATA_PATH", dataPath);
+        Environment.SetEnvironmentVariable("GAME_USER", null);
+        Engine.Output = output;
+        Engine.Reset();
+    }
+
+    public void Dispose()
+    {
+        Engine.Reset();
+        Engine.Output = Console.Out;
+        Directory.Delete(dataPath, true);
+    }
+
+    protected string[] Lines => output.ToString().Split('\n', StringSplitOptions.RemoveEmptyEntries).Select(_line => _line.TrimEnd('\r')).ToArray();
+
+    protected string[] Errors => Lines.Where(_line => _line.StartsWith("[error]")).ToArray();
+
+    /// <summary>
+    /// Registers a scene after the game's own and loads it.
+    /// </summary>
+    protected static void Load(string _name, Action _build)
+    {
+        SceneManager.Register(_name, _build);
+        SceneManager.LoadScene(_name);
+    }
+}

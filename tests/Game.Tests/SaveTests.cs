@@ -1,0 +1,33 @@
+using System.IO;
+using Package.EventManager;
+using Xunit;
+
+public class SaveTests : GameTest
+{
+    static PermanentData Saved => ServerPattern.Invoke<PermanentData>(PlayerDataTopics.GetPermanentData);
+
+    [Fact]
+    public void PlayerDataSavesThePermanentDataAndANewStartReadsItBack()
+    {
+        Player.Start();
+        Saved.PlayerName = "Ada";
+        Saved.LastLevelUnlocked = 2;
+        Assert.True(File.Exists(Path.Combine(dataPath, "GameData.dat")));
+
+        Player.Start();
+
+        Assert.Equal("Ada", Saved.PlayerName);
+        Assert.Equal(2, Saved.LastLevelUnlocked);
+        Assert.Empty(Errors);
+    }
+
+    [Fact]
+    public void WithNoSaveFileTheInspectorDataStays()
+    {
+        Player.Start();
+
+        Assert.Equal(new[] { -1, -1, -1, -1, -1 }, Saved.ScoreLevels);
+        Assert.Equal(0, Saved.LastLevelUnlocked);
+        Assert.Equal(string.Empty, Saved.PlayerName);
+    }
+}
