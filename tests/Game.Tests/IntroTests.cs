@@ -47,7 +47,7 @@ public class IntroTests : GameTest
         Assert.True(Saved.IntroIsCompleted);
         Assert.Equal(_playerName, Saved.PlayerName);
         Engine.Run(1);
-        Assert.Equal("[scene] GameMenu", Lines[^1]);
+        Assert.Equal("GameMenu", UnityEngine.SceneManagement.SceneManager.GetActiveScene().name);
         Assert.Empty(Errors);
         Player.Start();
         Assert.True(Saved.IntroIsCompleted);

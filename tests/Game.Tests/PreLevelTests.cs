@@ -28,7 +28,7 @@ public class PreLevelTests : GameTest
             }
             Engine.Run(1);
             if (panels[i].panelType == AbstractPanelType.InformationPanel)
-                Assert.Equal(new[] { "ParticleName: Fumo", "ParticleImage: [Smoke]", "ParticleDescription: Il fumo di sigaretta infiamma i polmoni, anche quello degli altri.", "Next: [Next]" }, Player.Look());
+                Assert.Equal(new[] { "ParticleName: Fumo", "ParticleImage: [Smoke]", "ParticleDescription: Il fumo di sigaretta è il peggior nemico dei polmoni. Stagli lontano!", "Next: [Next]" }, Player.Look());
             else
                 Assert.Equal(new[] { $"Character: [{(panels[i].character == CharacterId.Max ? "MaxLungsFront" : panels[i].character)}]", "Dialogue: " + panels[i].dialogueContent.Replace("$NAME", "Ada"), "Next: [Next]" }, Player.Look());
         }
