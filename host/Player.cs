@@ -38,7 +38,7 @@ public static class Player
         {
             case null: break;
             case "wait" when words.Length == 2: Engine.Run(float.Parse(words[1], CultureInfo.InvariantCulture)); break;
-            case "tap" when words.Length == 2: Tap(words[1]); break;
+            case "tap" when words.Length >= 2: Tap(string.Join(' ', words.Skip(1))); break;
             case "type" when words.Length == 3: Type(words[1], words[2]); break;
             case "look": Look().ForEach(Engine.Print); break;
             case "pause": Engine.SendApplicationPause(true); break;

@@ -20,7 +20,7 @@ public class GameOverManager : BaseMonoBehaviour {
         base.AddListeners();
         // Each OpenPanel event starts a new coroutine; nothing stops a second one running
         // alongside.
-        Package.EventManager.ServerPattern.AddListener(GameOverTopics.OpenPanel, () => StartCoroutine(OpenPanelCO()));
+        Package.EventManager.ServerPattern.AddListener(GameOverTopics.OpenPanel, () => { StartCoroutine(OpenPanelCO()); });
     }
     #endregion
 

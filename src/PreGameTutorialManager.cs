@@ -43,7 +43,7 @@ public class PreGameTutorialManager : BaseMonoBehaviour
         }
 
         // Hides the whole tutorial at load so nothing shows until StartSequence is raised.
-        CustomLibrary.UtilitiesUI.ObjectDeactivation(repo.canvasGroup, 0f);
+        CustomLibrary.UtilitiesUI.ObjectDeactivation(repo.canvasGroup, 0f, 0f);
 
         // The counter is bumped before the coroutine runs, so the coroutine sees the index of the
         // panel to show next.
