@@ -45,7 +45,7 @@ public class GameMenuTests : GameTest
 
         Assert.Contains("[host] tap on Throat ignored", Lines);
         Assert.Equal(1, ServerPattern.Invoke<TemporaryData>(PlayerDataTopics.GetTemporaryData).currentLevel);
-        Assert.Equal("[scene] PreLevel", Lines[^1]);
+        Assert.Equal("PreLevel", SceneManager.GetActiveScene().name);
         Assert.Empty(Errors);
     }
 

@@ -1,6 +1,7 @@
 using System;
 using Package.EventManager;
 using UnityEngine;
+using UnityEngine.SceneManagement;
 using UnityEngine.UI;
 using Xunit;
 
@@ -47,7 +48,7 @@ public class IntroTests : GameTest
         Assert.True(Saved.IntroIsCompleted);
         Assert.Equal(_playerName, Saved.PlayerName);
         Engine.Run(1);
-        Assert.Equal("GameMenu", UnityEngine.SceneManagement.SceneManager.GetActiveScene().name);
+        Assert.Equal("GameMenu", SceneManager.GetActiveScene().name);
         Assert.Empty(Errors);
         Player.Start();
         Assert.True(Saved.IntroIsCompleted);

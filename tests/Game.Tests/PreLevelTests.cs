@@ -35,7 +35,7 @@ public class PreLevelTests : GameTest
         Player.Tap("Next");
         Engine.Run(0.4f);
 
-        Assert.Equal("[scene] Game", Lines[^1]);
+        Assert.Equal("Game", SceneManager.GetActiveScene().name);
         Assert.Empty(Errors);
     }
 }

@@ -19,7 +19,7 @@ namespace Package.CustomLibrary
         /// <summary>
         /// Hides the group: after the delay it stops taking input and alpha goes to 0 over the fade time.
         /// </summary>
-        public static Coroutine ObjectDeactivation(CanvasGroup _canvasGroup, float _delay = 0, float _fadeTime = .3f) =>
+        public static Coroutine ObjectDeactivation(CanvasGroup _canvasGroup, float _delay = 0, float _fadeTime = 0) =>
             LibraryRunner.Run(FadeCO(_canvasGroup, 0, _fadeTime, _delay, 0));
 
         static IEnumerator FadeCO(CanvasGroup _canvasGroup, float _targetAlpha, float _fadeTime, float _delay, float _offsetY)
@@ -100,7 +100,7 @@ namespace Package.CustomLibrary
         public static Coroutine Activate(this CanvasGroup _canvasGroup, float _fadeTime = .2f, bool _moveIn = false, float _delay = 0, float _startOffsetY = -100) =>
             UtilitiesUI.Activate(_canvasGroup, _fadeTime, _moveIn, _delay, _startOffsetY);
 
-        public static Coroutine ObjectDeactivation(this CanvasGroup _canvasGroup, float _delay = 0, float _fadeTime = .3f) =>
+        public static Coroutine ObjectDeactivation(this CanvasGroup _canvasGroup, float _delay = 0, float _fadeTime = 0) =>
             UtilitiesUI.ObjectDeactivation(_canvasGroup, _delay, _fadeTime);
     }
 }
