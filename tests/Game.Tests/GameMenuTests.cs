@@ -7,8 +7,6 @@ using Xunit;
 
 public class GameMenuTests : GameTest
 {
-    static PermanentData Saved => ServerPattern.Invoke<PermanentData>(PlayerDataTopics.GetPermanentData);
-
     static T Find<T>(string _name) => GameObject.Find(_name).GetComponent<T>();
 
     static string Sprite(string _name) => Find<Image>(_name).sprite.name;
@@ -44,7 +42,7 @@ public class GameMenuTests : GameTest
         Engine.Run(0.4f);
 
         Assert.Contains("[host] tap on Throat ignored", Lines);
-        Assert.Equal(1, ServerPattern.Invoke<TemporaryData>(PlayerDataTopics.GetTemporaryData).currentLevel);
+        Assert.Equal(1, Temporary.currentLevel);
         Assert.Equal("PreLevel", SceneManager.GetActiveScene().name);
         Assert.Empty(Errors);
     }

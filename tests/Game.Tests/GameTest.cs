@@ -1,6 +1,7 @@
 using System;
 using System.IO;
 using System.Linq;
+using Package.EventManager;
 using UnityEngine;
 using UnityEngine.SceneManagement;
 using Xunit;
@@ -31,6 +32,10 @@ public abstract class GameTest : IDisposable
         Engine.Output = Console.Out;
         Directory.Delete(dataPath, true);
     }
+
+    protected static PermanentData Saved => ServerPattern.Invoke<PermanentData>(PlayerDataTopics.GetPermanentData);
+
+    protected static TemporaryData Temporary => ServerPattern.Invoke<TemporaryData>(PlayerDataTopics.GetTemporaryData);
 
     protected string[] Lines => output.ToString().Split('\n', StringSplitOptions.RemoveEmptyEntries).Select(_line => _line.TrimEnd('\r')).ToArray();
 

@@ -13,7 +13,7 @@ public class GameTests : GameTest
     static void Play(int _level)
     {
         Player.Start();
-        ServerPattern.Invoke<TemporaryData>(PlayerDataTopics.GetTemporaryData).currentLevel = _level;
+        Temporary.currentLevel = _level;
         SceneManager.LoadScene("Game");
     }
 
@@ -178,7 +178,7 @@ public class GameTests : GameTest
 
         Player.Tap("LevelNext");
         Engine.Run(.5f);
-        Assert.Equal(210, ServerPattern.Invoke<TemporaryData>(PlayerDataTopics.GetTemporaryData).gameSceneScore);
+        Assert.Equal(210, Temporary.gameSceneScore);
         Assert.Equal("Quiz", SceneManager.GetActiveScene().name);
         Assert.Empty(Errors);
     }

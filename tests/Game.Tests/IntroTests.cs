@@ -1,5 +1,4 @@
 using System;
-using Package.EventManager;
 using UnityEngine;
 using UnityEngine.SceneManagement;
 using UnityEngine.UI;
@@ -7,8 +6,6 @@ using Xunit;
 
 public class IntroTests : GameTest
 {
-    static PermanentData Saved => ServerPattern.Invoke<PermanentData>(PlayerDataTopics.GetPermanentData);
-
     [Theory]
     [InlineData(null, "")]
     [InlineData("Ada", "Ada")]

@@ -1,4 +1,3 @@
-using Package.EventManager;
 using UnityEngine;
 using UnityEngine.SceneManagement;
 using Xunit;
@@ -9,8 +8,8 @@ public class PreLevelTests : GameTest
     public void TheBriefingShowsTheLevelsPanelsThenLoadsTheGame()
     {
         Player.Start();
-        ServerPattern.Invoke<PermanentData>(PlayerDataTopics.GetPermanentData).PlayerName = "Ada";
-        ServerPattern.Invoke<TemporaryData>(PlayerDataTopics.GetTemporaryData).currentLevel = 3;
+        Saved.PlayerName = "Ada";
+        Temporary.currentLevel = 3;
         SceneManager.LoadScene("PreLevel");
         PreLevelsDatabase.PreLevelClass[] panels = GameObject.Find("Briefing").GetComponent<PreLevelManager>().repo.database.levels[3].panels;
         CanvasGroup character = GameObject.Find("Character").GetComponent<CanvasGroup>();

@@ -1,6 +1,5 @@
 using System.Linq;
 using Package.CustomLibrary;
-using Package.EventManager;
 using UnityEngine;
 using UnityEngine.SceneManagement;
 using UnityEngine.UI;
@@ -8,8 +7,7 @@ using Xunit;
 
 public class QuizTests : GameTest
 {
-    static PermanentData Permanent => ServerPattern.Invoke<PermanentData>(PlayerDataTopics.GetPermanentData);
-    static PermanentData Saved => UtilitiesGen.ReadingByFile<PermanentData>(FileName.GameData, SaveType.Binary);
+    static PermanentData SaveFile => UtilitiesGen.ReadingByFile<PermanentData>(FileName.GameData, SaveType.Binary);
     static string Text(string _name) => GameObject.Find(_name).GetComponent<Text>().text;
     static string Sprite(string _name) => GameObject.Find(_name).GetComponent<Image>().sprite.name;
     static float Alpha(string _name) => GameObject.Find(_name).GetComponent<CanvasGroup>().alpha;
@@ -20,11 +18,11 @@ public class QuizTests : GameTest
     static void LoadQuiz(int _level, int _gameScore, int[] _scores, int _unlocked, bool[] _surveys = null)
     {
         Player.Start();
-        Permanent.PlayerName = "Ada";
-        Permanent.SurveysCompleted = _surveys ?? new bool[3];
-        Permanent.ScoreLevels = _scores;
-        Permanent.LastLevelUnlocked = _unlocked;
-        TemporaryData temporary = ServerPattern.Invoke<TemporaryData>(PlayerDataTopics.GetTemporaryData);
+        Saved.PlayerName = "Ada";
+        Saved.SurveysCompleted = _surveys ?? new bool[3];
+        Saved.ScoreLevels = _scores;
+        Saved.LastLevelUnlocked = _unlocked;
+        TemporaryData temporary = Temporary;
         temporary.currentLevel = _level;
         temporary.gameSceneScore = _gameScore;
         SceneManager.LoadScene("Quiz");
@@ -87,8 +85,8 @@ public class QuizTests : GameTest
         Player.Tap("DialogueNext");
         Engine.Run(2);
         Assert.Equal("Il tuo punteggio per il primo livello è: 250\n<color=#449226FF><i>New Record!</i></color>", Text("DialogueText"));
-        Assert.Equal(new[] { 250, -1, -1, -1, -1 }, Saved.ScoreLevels);
-        Assert.Equal(1, Saved.LastLevelUnlocked);
+        Assert.Equal(new[] { 250, -1, -1, -1, -1 }, SaveFile.ScoreLevels);
+        Assert.Equal(1, SaveFile.LastLevelUnlocked);
 
         Player.Tap("DialogueNext");
         Engine.Run(1);
@@ -125,9 +123,9 @@ public class QuizTests : GameTest
         Play(1, 0, 2);
 
         Assert.Equal("Il tuo punteggio per il primo livello è: 350", Text("DialogueText"));
-        Assert.Equal(_saved, Saved.ScoreLevels[0]);
-        Assert.Equal(_savedUnlocked, Saved.LastLevelUnlocked);
-        Assert.Equal(0, ServerPattern.Invoke<TemporaryData>(PlayerDataTopics.GetTemporaryData).gameSceneScore);
+        Assert.Equal(_saved, SaveFile.ScoreLevels[0]);
+        Assert.Equal(_savedUnlocked, SaveFile.LastLevelUnlocked);
+        Assert.Equal(0, Temporary.gameSceneScore);
     }
 
     [Fact]

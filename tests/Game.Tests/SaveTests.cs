@@ -1,11 +1,8 @@
 using System.IO;
-using Package.EventManager;
 using Xunit;
 
 public class SaveTests : GameTest
 {
-    static PermanentData Saved => ServerPattern.Invoke<PermanentData>(PlayerDataTopics.GetPermanentData);
-
     [Fact]
     public void PlayerDataSavesThePermanentDataAndANewStartReadsItBack()
     {

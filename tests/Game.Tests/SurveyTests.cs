@@ -1,5 +1,4 @@
 using Package.CustomLibrary;
-using Package.EventManager;
 using UnityEngine;
 using UnityEngine.SceneManagement;
 using UnityEngine.UI;
@@ -7,7 +6,7 @@ using Xunit;
 
 public class SurveyTests : GameTest
 {
-    static PermanentData Saved => UtilitiesGen.ReadingByFile<PermanentData>(FileName.GameData, SaveType.Binary);
+    static PermanentData SaveFile => UtilitiesGen.ReadingByFile<PermanentData>(FileName.GameData, SaveType.Binary);
     static float Alpha(string _name) => GameObject.Find(_name).GetComponent<CanvasGroup>().alpha;
 
     /// <summary>
@@ -16,11 +15,11 @@ public class SurveyTests : GameTest
     static void LoadSurvey(bool _firstSurveyDone)
     {
         Player.Start();
-        PermanentData permanent = ServerPattern.Invoke<PermanentData>(PlayerDataTopics.GetPermanentData);
+        PermanentData permanent = Saved;
         permanent.PlayerName = "Ada";
         permanent.SurveysCompleted = new[] { _firstSurveyDone, false, false };
         permanent.ScoreLevels = new[] { 100, 250, -1, -1, -1 };
-        ServerPattern.Invoke<TemporaryData>(PlayerDataTopics.GetTemporaryData).currentLevel = 1;
+        Temporary.currentLevel = 1;
         SceneManager.LoadScene("Survey");
         Engine.Run(1);
     }
@@ -47,8 +46,8 @@ public class SurveyTests : GameTest
         Assert.Equal("Grazie mille per il tuo aiuto, ti sono stati assegnati 300 punti!", GameObject.Find("ThanksText").GetComponent<Text>().text);
         Engine.SendApplicationPause(true);
         Engine.SendApplicationPause(false);
-        Assert.Equal(new[] { true, false, false }, Saved.SurveysCompleted);
-        Assert.Equal(new[] { 100, 550, -1, -1, -1 }, Saved.ScoreLevels);
+        Assert.Equal(new[] { true, false, false }, SaveFile.SurveysCompleted);
+        Assert.Equal(new[] { 100, 550, -1, -1, -1 }, SaveFile.ScoreLevels);
 
         Player.Tap("Next");
         Engine.Run(.1f);
@@ -67,7 +66,7 @@ public class SurveyTests : GameTest
         Engine.Run(3);
 
         Assert.Equal(1, Alpha("Thanks"));
-        Assert.Equal(new[] { 100, 250, -1, -1, -1 }, Saved.ScoreLevels);
+        Assert.Equal(new[] { 100, 250, -1, -1, -1 }, SaveFile.ScoreLevels);
         Assert.Empty(Errors);
     }
 
@@ -85,7 +84,7 @@ public class SurveyTests : GameTest
         Player.Tap("No");
         Engine.Run(.1f);
         Assert.Equal("GameMenu", SceneManager.GetActiveScene().name);
-        Assert.Equal(new[] { false, false, false }, Saved.SurveysCompleted);
+        Assert.Equal(new[] { false, false, false }, SaveFile.SurveysCompleted);
         Assert.Empty(Errors);
     }
 }
