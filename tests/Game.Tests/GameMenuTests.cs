@@ -7,8 +7,6 @@ using Xunit;
 
 public class GameMenuTests : GameTest
 {
-    static T Find<T>(string _name) => GameObject.Find(_name).GetComponent<T>();
-
     static string Sprite(string _name) => Find<Image>(_name).sprite.name;
 
     /// <summary>

@@ -1,6 +1,7 @@
 using System;
 using System.IO;
 using System.Linq;
+using Package.CustomLibrary;
 using Package.EventManager;
 using UnityEngine;
 using UnityEngine.SceneManagement;
@@ -36,6 +37,15 @@ public abstract class GameTest : IDisposable
     protected static PermanentData Saved => ServerPattern.Invoke<PermanentData>(PlayerDataTopics.GetPermanentData);
 
     protected static TemporaryData Temporary => ServerPattern.Invoke<TemporaryData>(PlayerDataTopics.GetTemporaryData);
+
+    /// <summary>
+    /// The permanent data as the save file holds it.
+    /// </summary>
+    protected static PermanentData SaveFile => UtilitiesGen.ReadingByFile<PermanentData>(FileName.GameData, SaveType.Binary);
+
+    protected static T Find<T>(string _name) => GameObject.Find(_name).GetComponent<T>();
+
+    protected static float Alpha(string _name) => Find<CanvasGroup>(_name).alpha;
 
     protected string[] Lines => output.ToString().Split('\n', StringSplitOptions.RemoveEmptyEntries).Select(_line => _line.TrimEnd('\r')).ToArray();
 

@@ -26,9 +26,7 @@ public class GameTests : GameTest
         }
     }
 
-    static T Get<T>(string _name) => GameObject.Find(_name).GetComponent<T>();
-    static string TextOf(string _name) => Get<Text>(_name).text;
-    static float Alpha(string _name) => Get<CanvasGroup>(_name).alpha;
+    static string TextOf(string _name) => Find<Text>(_name).text;
     static bool Paused => ServerPattern.Invoke<bool>(PauseTopics.GetIsPausedValue);
     static void Shows(params string[] _lines) => Assert.All(_lines, _line => Assert.Contains(_line, Player.Look()));
     static Text Feedback(string _particle) => GameObject.Find(_particle).transform.GetChild(1).GetComponent<Text>();
@@ -66,7 +64,7 @@ public class GameTests : GameTest
         Engine.Run(.5f);
         Assert.Equal(0, Alpha("GameCanvas"));
         Until(() => GameObject.Find("BadParticle (0)") != null);
-        RectTransform good = Get<RectTransform>("GoodParticle (0)");
+        RectTransform good = Find<RectTransform>("GoodParticle (0)");
         Vector2 start = good.anchoredPosition;
         Engine.Run(.5f);
         Assert.Equal((1f, "1:25"), (Alpha("GameCanvas"), TextOf("Time")));
@@ -75,7 +73,7 @@ public class GameTests : GameTest
         Player.Execute("tap BadParticle (0)");
         Assert.Equal("10", TextOf("Score"));
         Assert.Equal(("+10", Color.green), (Feedback("BadParticle (0)").text, Feedback("BadParticle (0)").color));
-        Assert.Equal((Color.green, 0f), (Get<Image>("Dard").color, Get<RectTransform>("Dard").localEulerAngles.z));
+        Assert.Equal((Color.green, 0f), (Find<Image>("Dard").color, Find<RectTransform>("Dard").localEulerAngles.z));
         Assert.Contains("[audio] Tap", Lines);
         Shows("Explosion: [Explosion]");
 
@@ -89,7 +87,7 @@ public class GameTests : GameTest
         Player.Tap("GoodParticle (1)");
         Assert.Equal("-10", TextOf("Score"));
         Assert.Equal(("-20", Color.red), (Feedback("GoodParticle (1)").text, Feedback("GoodParticle (1)").color));
-        Assert.Equal((Color.red, 180f), (Get<Image>("Dard").color, Get<RectTransform>("Dard").localEulerAngles.z));
+        Assert.Equal((Color.red, 180f), (Find<Image>("Dard").color, Find<RectTransform>("Dard").localEulerAngles.z));
         Assert.Empty(Errors);
     }
 
@@ -133,7 +131,7 @@ public class GameTests : GameTest
     {
         Play(1);
         Until(() => GameObject.Find("BadParticle (0)") != null);
-        RectTransform particle = Get<RectTransform>("BadParticle (0)");
+        RectTransform particle = Find<RectTransform>("BadParticle (0)");
         Player.Tap("Pause");
         (string, Vector2) held = (TextOf("Time"), particle.anchoredPosition);
         Engine.Run(3);

@@ -1,5 +1,4 @@
 using System.Linq;
-using Package.CustomLibrary;
 using UnityEngine;
 using UnityEngine.SceneManagement;
 using UnityEngine.UI;
@@ -7,10 +6,8 @@ using Xunit;
 
 public class QuizTests : GameTest
 {
-    static PermanentData SaveFile => UtilitiesGen.ReadingByFile<PermanentData>(FileName.GameData, SaveType.Binary);
     static string Text(string _name) => GameObject.Find(_name).GetComponent<Text>().text;
     static string Sprite(string _name) => GameObject.Find(_name).GetComponent<Image>().sprite.name;
-    static float Alpha(string _name) => GameObject.Find(_name).GetComponent<CanvasGroup>().alpha;
 
     /// <summary>
     /// A save with the player's name, no survey done, these scores and unlocked level, and the quiz of the level.

@@ -1,6 +1,5 @@
 using System;
 using EasyMobile;
-using Package.CustomLibrary;
 using UnityEngine;
 using UnityEngine.SceneManagement;
 using Xunit;
@@ -20,7 +19,7 @@ public class StartTests : GameTest
 
         Engine.Run(2.5f);
         Assert.Equal("Intro", SceneManager.GetActiveScene().name);
-        Assert.Equal(new[] { false, false, false }, UtilitiesGen.ReadingByFile<PermanentData>(FileName.GameData, SaveType.Binary).SurveysCompleted);
+        Assert.Equal(new[] { false, false, false }, SaveFile.SurveysCompleted);
         Assert.Empty(Errors);
     }
 }

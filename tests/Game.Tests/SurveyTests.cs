@@ -1,4 +1,3 @@
-using Package.CustomLibrary;
 using UnityEngine;
 using UnityEngine.SceneManagement;
 using UnityEngine.UI;
@@ -6,8 +5,6 @@ using Xunit;
 
 public class SurveyTests : GameTest
 {
-    static PermanentData SaveFile => UtilitiesGen.ReadingByFile<PermanentData>(FileName.GameData, SaveType.Binary);
-    static float Alpha(string _name) => GameObject.Find(_name).GetComponent<CanvasGroup>().alpha;
 
     /// <summary>
     /// The survey of level 2 (index 1), with level 2 scored 250 and the first survey as given.
