@@ -69,51 +69,43 @@ public class LeaderboardCustomManager : BaseMonoBehaviour
         //obtain total score
         long totalScore = GetTotalScore();
 
-        // Retrieve remote total accumulated score
-        IScore remoteTotalScore = null;
-        // The score is read from remoteTotalScore straight after this call, so it only takes part
-        // in the comparison if the callback has already run by then; otherwise the code treats it
-        // as a first report.
+        // Retrieve remote total accumulated score. It comes back after this call has returned, so
+        // the comparison and the report run in its callback; a null score means none was reported.
         GameServices.LoadLocalUserScore(GetLeaderboardName(), (_message, _score) =>
         {
-            Debug.Log($"[REMOTE] Message: {_message}\n{_score.userID} score: {_score.value}");
-            remoteTotalScore = _score;
-        });
+            Debug.Log($"[REMOTE] Message: {_message}\n{_score?.userID} score: {_score?.value}");
+            IScore remoteTotalScore = _score;
 
-        if (remoteTotalScore != null)
-        {
-            // If localCachce.totalscore score is less than or equal to remoteTotalScore, abort
-            if (totalScore <= remoteTotalScore.value)
+            if (remoteTotalScore != null)
             {
-                Debug.Log($"There is no new best score, don't report your score\n");
-                return;
+                // If localCachce.totalscore score is less than or equal to remoteTotalScore, abort
+                if (totalScore <= remoteTotalScore.value)
+                {
+                    Debug.Log($"There is no new best score, don't report your score\n");
+                    return;
+                }
             }
-        }
-        else
-        {
-            Debug.Log($"You never report any score, it is the first.\n");
-        }
+            else
+            {
+                Debug.Log($"You never report any score, it is the first.\n");
+            }
 
 
-        // If all conditions are met, report the new score to the leaderboard.
-        bool? reportActionIsCompleted = null;
+            // If all conditions are met, report the new score to the leaderboard.
+            GameServices.ReportScore(totalScore, GetLeaderboardName(), (_value) =>
+            {
+                // The report's result comes back later too: only true counts as success.
+                if (!_value)
+                {
+                    Debug.Log($"Error reporting your score, check your connection\n");
+                    return;
+                }
 
-        GameServices.ReportScore(totalScore, GetLeaderboardName(), (_value) =>
-        {
-            reportActionIsCompleted = _value;
+                Debug.Log($"Your score has been successfully reported\n");
+            });
+
+            Debug.Log($"New total score! Reporting your score...\n");
         });
-
-        Debug.Log($"New total score! Reporting your score...\n");
-
-        // Only a completed callback that returned true counts as success; no callback yet (null)
-        // or false both log an error and return.
-        if (!reportActionIsCompleted.HasValue || (!reportActionIsCompleted.Value && reportActionIsCompleted.HasValue))
-        {
-            Debug.Log($"Error reporting your score, check your connection\n");
-            return;
-        }
-
-        Debug.Log($"Your score has been successfully reported\n");
     }
 
     /// <summary>

@@ -157,9 +157,8 @@ public class SpawnGenerator : BaseMonoBehaviour
 
             for (int j = 0; j < repo.database.timeLapses[i].badParticles; j++) 
             {
-                // Times count down from 90, but the stage offset is a fixed 10 s per stage, which
-                // matches timeLength only with 9 stages.
-                classes.Add(new SpawnClass(ParticleToSpawn.ParticleTypeEnum.BadParticle, 90 - (i * 10) - (spawnsLength * (j + 1))));
+                // Times count down from 90, each stage starting timeLength after the one before.
+                classes.Add(new SpawnClass(ParticleToSpawn.ParticleTypeEnum.BadParticle, 90 - (i * timeLength) - (spawnsLength * (j + 1))));
             }
 
 
@@ -169,7 +168,7 @@ public class SpawnGenerator : BaseMonoBehaviour
 
             for (int j = 0; j < repo.database.timeLapses[i].goodParticles; j++)
             {
-                classes.Add(new SpawnClass(ParticleToSpawn.ParticleTypeEnum.GoodParticle, 90 - (i * 10) - (spawnsLength * (j + 1))));
+                classes.Add(new SpawnClass(ParticleToSpawn.ParticleTypeEnum.GoodParticle, 90 - (i * timeLength) - (spawnsLength * (j + 1))));
             }
 
             // Sorted inside each stage only; overall order holds while later stages have lower

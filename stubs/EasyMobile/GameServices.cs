@@ -1,7 +1,8 @@
 // Stand-in for EasyMobile's GameServices (sign-in and leaderboards). There is no game service here: a local
-// user named by the GAME_USER environment variable signs in when the device is online, and the leaderboards
-// live in memory for the run.
+// user named by the GAME_USER environment variable signs in when the device is online, the leaderboards
+// live in memory for the run, and their answers come back on the next frame, after the call has returned.
 using System;
+using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.SocialPlatforms;
@@ -19,6 +20,31 @@ namespace EasyMobile
         {
             public long value { get; set; }
             public string userID { get; set; }
+        }
+
+        /// <summary>
+        /// Runs the service's answers a frame later, on a hidden object that lives across scenes.
+        /// </summary>
+        class Answers : MonoBehaviour
+        {
+            static Answers instance;
+
+            public static void Later(Action _answer)
+            {
+                if (instance == null)
+                {
+                    GameObject runner = new GameObject(nameof(GameServices));
+                    DontDestroyOnLoad(runner);
+                    instance = runner.AddComponent<Answers>();
+                }
+                instance.StartCoroutine(AnswerCO(_answer));
+            }
+
+            static IEnumerator AnswerCO(Action _answer)
+            {
+                yield return null;
+                _answer();
+            }
         }
 
         static readonly Dictionary<string, Score> bestScores = new Dictionary<string, Score>();
@@ -48,23 +74,20 @@ namespace EasyMobile
         public static bool IsInitialized() => LocalUser != null;
 
         /// <summary>
-        /// Keeps the best score of the leaderboard and calls back true.
+        /// Keeps the best score of the leaderboard and calls back true, a frame later.
         /// </summary>
         public static void ReportScore(long _score, string _leaderboardName, Action<bool> _callback)
         {
             if (!bestScores.TryGetValue(_leaderboardName, out Score best) || best.value < _score)
                 bestScores[_leaderboardName] = new Score { value = _score, userID = LocalUser?.userName };
-            _callback?.Invoke(true);
+            Answers.Later(() => _callback?.Invoke(true));
         }
 
         /// <summary>
-        /// Calls back with the user's stored score of the leaderboard, if there is one.
+        /// Calls back a frame later with the user's stored score of the leaderboard, or null if there is none.
         /// </summary>
-        public static void LoadLocalUserScore(string _leaderboardName, Action<string, IScore> _callback)
-        {
-            if (bestScores.TryGetValue(_leaderboardName, out Score best))
-                _callback?.Invoke(_leaderboardName, best);
-        }
+        public static void LoadLocalUserScore(string _leaderboardName, Action<string, IScore> _callback) =>
+            Answers.Later(() => _callback?.Invoke(_leaderboardName, bestScores.GetValueOrDefault(_leaderboardName)));
 
         public static void ShowLeaderboardUI(string _leaderboardName)
         {

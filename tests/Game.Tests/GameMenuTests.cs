@@ -134,9 +134,13 @@ public class GameMenuTests : GameTest
         Player.Tap("Leaderboard");
         Assert.EndsWith(": no scores", Lines[^1]);
 
+        // The service answers a frame after each call.
         SceneManager.LoadScene("GameMenu");
+        Engine.Run(0.1f);
+        Assert.Contains("Your score has been successfully reported", Lines);
         Saved.ScoreLevels = new[] { 50, -1, -1, -1, -1 };
         SceneManager.LoadScene("GameMenu");
+        Engine.Run(0.1f);
         Player.Tap("Leaderboard");
 
         Assert.Contains("There is no new best score, don't report your score", Lines);

@@ -92,6 +92,22 @@ public class GameTests : GameTest
     }
 
     [Fact]
+    public void TheNinetySecondsAreSplitEvenlyAmongTheStages()
+    {
+        Play(2);
+        LevelSpawnDatabase stages = ScriptableObject.CreateInstance<LevelSpawnDatabase>();
+        stages.timeLapses = Array.ConvertAll(new int[3], _ => new LevelSpawnDatabase.TimeLapseClass { badParticles = 1 });
+        Find<SpawnGenerator>("GameManagers").repo.databases[2] = stages;
+
+        // Three stages of 30 s, a bad particle in the middle of each: at 15, 45 and 75 s after the start.
+        Engine.Run(27);
+        Assert.Null(GameObject.Find("BadParticle (1)"));
+        Engine.Run(20);
+        Assert.NotNull(GameObject.Find("BadParticle (1)"));
+        Assert.Empty(Errors);
+    }
+
+    [Fact]
     public void ABadParticlePastTheLineCostsALife_NoneLeftOpensGameOver_ContinueOrExit()
     {
         Play(2);
