@@ -2,13 +2,6 @@ using Package.EventManager.Implementation.ServerPattern;
 using UnityEngine;
 using UnityEngine.UI;
 
-[CreateAssetMenu(fileName = "GameBackgroundDatabase", menuName = "Game background scriptable")]
-public class GameBackgroundDatabase : ScriptableObject {
-    public Sprite[] backgrounds;
-}
-
-
-
 public class GameBackgroundManager : MonoBehaviour {
     #region CORE
     public GameBackgroundDatabase database;

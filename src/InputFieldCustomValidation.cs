@@ -54,16 +54,15 @@ public class InputFieldCustomValidation : BaseMonoBehaviour
                     return;
                 }
 
-                // Only the last character is tested, because each change is assumed to add one
-                // character at the end. A pasted string or a character typed mid-text is not fully
-                // checked.
-                if (temp_regex.IsMatch(_name[_name.Length - 1].ToString()))
+                // The whole text is tested, so a pasted string or a character typed mid-text is
+                // checked too.
+                if (temp_regex.IsMatch(_name))
                 {
                     return;
                 }
 
                 // Setting text fires onValueChanged again; the shortened string is then checked
-                // again by its new last character.
+                // again, until what is left is valid.
                 inputField.text = _name.Remove(_name.Length - 1);
             }
         );

@@ -1,4 +1,5 @@
 using System.Collections;
+using System.Linq;
 using UnityEngine;
 using Package.CustomLibrary;
 using UnityEngine.UI;
@@ -77,8 +78,8 @@ public class ManagePanel : BaseMonoBehaviour
                 myButton.onClick.AddListener(
                     delegate
                     {
-                        // The button stays disabled until its fade ends. With several actions, the
-                        // first to finish enables it again while the others are still running.
+                        // The button stays disabled until its fade ends; with several actions, until
+                        // the longest one ends.
                         myButton.interactable = false;
                         StartCoroutine(ActivateCO(actions[temp_i].canvasGroup, actions[temp_i].fadeTime));
                     }
@@ -100,13 +101,15 @@ public class ManagePanel : BaseMonoBehaviour
     private IEnumerator ActivateCO(CanvasGroup _canvasGroup, float _fadeTime)
     {
         yield return _canvasGroup.Activate(_fadeTime);
-        myButton.interactable = true;
+        if (_fadeTime >= actions.Max(_action => _action.fadeTime))
+            myButton.interactable = true;
     }
 
     private IEnumerator DeactivateCO(CanvasGroup _canvasGroup, float _fadeTime)
     {
         yield return _canvasGroup.ObjectDeactivation(0f, _fadeTime);
-        myButton.interactable = true;
+        if (_fadeTime >= actions.Max(_action => _action.fadeTime))
+            myButton.interactable = true;
     }
 
     #endregion

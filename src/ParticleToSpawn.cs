@@ -181,6 +181,8 @@ public class ParticleToSpawn : MonoBehaviour, IPooledObject, IPointerDownHandler
 
     public void Explode()
     {
+        // A particle that exploded on the damage line takes no tap either.
+        canClick = false;
         StartCoroutine(ExplodeCO());
         StartCoroutine(RotateCO());
     }
@@ -190,8 +192,11 @@ public class ParticleToSpawn : MonoBehaviour, IPooledObject, IPointerDownHandler
         // Stops the movement so it cannot reach the end of the path and send the object back to
         // the pool a second time while the explosion plays.
         StopCoroutine(myCoroutine);
+        // The feedback rises from here, so it is put back here when the particle returns to the pool.
+        Vector2 temp_feedbackOffsetMax = repo.feedbackText.rectTransform.offsetMax;
         repo.myImage.enabled                                                                                         = false;
         repo.expolsionCanvasGroup.gameObject.SetActive(true);
+        repo.expolsionCanvasGroup.alpha = 1;
 
         UtilitiesUI.Scale(repo.expolsionCanvasGroup.gameObject, scaleInTime, new Vector3(0, 0, 1), new Vector3(1.3f, 1.3f, 1));
         UtilitiesUI.ObjectDeactivation(repo.expolsionCanvasGroup, scaleInTime - 0.1f, fadeOutTime);
@@ -204,6 +209,7 @@ public class ParticleToSpawn : MonoBehaviour, IPooledObject, IPointerDownHandler
         repo.myImage.enabled                                                                           = true;
         // Resets the explosion scale to zero so the scale-in on the next tap starts from nothing.
         repo.expolsionCanvasGroup.gameObject.GetComponent<RectTransform>().localScale = new Vector3(0, 0, 1);
+        repo.feedbackText.rectTransform.offsetMax = temp_feedbackOffsetMax;
         repo.expolsionCanvasGroup.gameObject.SetActive(false);
     }
 
@@ -245,6 +251,7 @@ public class ParticleToSpawn : MonoBehaviour, IPooledObject, IPointerDownHandler
     private IEnumerator ManageFloatingFeedbackCO()
     {
         repo.feedbackText.gameObject.SetActive(true);
+        repo.feedbackCanvasGroup.alpha = 1;
         Vector2 temp_offsetMax = repo.feedbackText.rectTransform.offsetMax;
         float temp_step        = 0;
         float temp_startValue  = temp_offsetMax.y;

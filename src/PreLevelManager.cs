@@ -51,6 +51,8 @@ public class PreLevelManager : BaseMonoBehaviour
     {
         base.PreInitialization();
         repo.nextButton.onClick.AddListener(() => { Counter++; });
+        // Not taken before Start shows the first panel, whose transition enables it.
+        repo.nextButton.interactable = false;
     }
 
 
@@ -72,7 +74,7 @@ public class PreLevelManager : BaseMonoBehaviour
         // below uses currentLevel * 2.
         repo.particles.name.text = repo.particles.database.particles[ServerPattern.Invoke<TemporaryData>(PlayerDataTopics.GetTemporaryData).currentLevel].particleName;
         repo.particles.image.sprite = repo.particles.database.particles[ServerPattern.Invoke<TemporaryData>(PlayerDataTopics.GetTemporaryData).currentLevel].particleSprite;
-        repo.particles.description.text = repo.particles.database.particles[ServerPattern.Invoke<TemporaryData>(PlayerDataTopics.GetTemporaryData).currentLevel].particleName;
+        repo.particles.description.text = repo.particles.database.particles[ServerPattern.Invoke<TemporaryData>(PlayerDataTopics.GetTemporaryData).currentLevel].particleDescription;
     }
 
     public void Execute()

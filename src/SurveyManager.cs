@@ -131,6 +131,7 @@ public class SurveyManager : BaseMonoBehaviour
         // Disabled before loading so repeated taps cannot start the scene load twice.
         repo.noBtn.interactable = false;
         repo.yesBtn.interactable = false;
+        repo.nextBtn.interactable = false;
 
         UtilitiesGen.LoadScene(SceneName.GameMenu);
     }

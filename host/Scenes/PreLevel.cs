@@ -16,7 +16,6 @@ public static partial class Scenes
         // The placeholder the Inspector's image holds before the first speaker.
         characterImage.sprite = Build.Sprite("Character");
         Button next = Build.Button("Next", briefing);
-        next.interactable = false;
         briefing.gameObject.AddComponent<PreLevelManager>().repo = new PreLevelManager.Repo
         {
             database = Build.Data<PreLevelsDatabase>("PreLevelsDatabase"),

@@ -114,6 +114,9 @@ public class GameTests : GameTest
         Until(() => TextOf("Score") == "-20");
         Shows("Life1: [GreyCross]", "Life3: [RedCross]", "Feedback: -20", "Explosion: [Explosion]");
         Assert.Contains("[audio] WrongAnswer", Lines);
+        // Exploding on the line, it takes no tap.
+        Player.Tap("BadParticle (0)");
+        Assert.Equal("-20", TextOf("Score"));
 
         Until(() => Alpha("GameOverPanel") == 1);
         Shows("Score: -60", "Life1: [RedCross]", "Continue: [Continue]");
