@@ -30,9 +30,9 @@ public class MaxManager : BaseMonoBehaviour
     {
         base.AddListeners();
 
-        ServerPattern.AddListener<Sprite>(MaxTopics.GetSprite, new CustomFunction<Sprite>(_Vediamo));
-        ServerPattern.AddListener<Sprite>(MaxTopics.GetFrontSprite, new CustomFunction<Sprite>(_VediamoFront));
-        ServerPattern.AddListener<Sprite>(MaxTopics.GetBackSprite, new CustomFunction<Sprite>(_VediamoBack));
+        ServerPattern.AddListener<Sprite>(MaxTopics.GetSprite, new CustomFunction<Sprite>(GetSprite));
+        ServerPattern.AddListener<Sprite>(MaxTopics.GetFrontSprite, new CustomFunction<Sprite>(GetFrontSprite));
+        ServerPattern.AddListener<Sprite>(MaxTopics.GetBackSprite, new CustomFunction<Sprite>(GetBackSprite));
     }
 
     protected override void Initialization()
@@ -62,7 +62,7 @@ public class MaxManager : BaseMonoBehaviour
         }
     }
 
-    Sprite _Vediamo()
+    Sprite GetSprite()
     {
         // Indexed by currentLevel with no - 1, so levels needs an entry at index currentLevel; a
         // bad index throws.
@@ -71,10 +71,10 @@ public class MaxManager : BaseMonoBehaviour
         return SceneManager.GetActiveScene().name == SceneName.GameMenu.ToString() ? temp_level.front : temp_level.back;
     }
 
-    Sprite _VediamoFront() =>
+    Sprite GetFrontSprite() =>
         database.levels[ServerPattern.Invoke<TemporaryData>(PlayerDataTopics.GetTemporaryData).currentLevel].front;
 
-    Sprite _VediamoBack() =>
+    Sprite GetBackSprite() =>
         database.levels[ServerPattern.Invoke<TemporaryData>(PlayerDataTopics.GetTemporaryData).currentLevel].back;
 
     #endregion
