@@ -46,9 +46,9 @@ public class InputFieldCustomValidation : BaseMonoBehaviour
         // The regex is chosen once at PreInitialization, so changing validation later has no
         // effect.
         Regex temp_regex = validation.Equals(ValidationType.LettersOnly) ? lettersOnlyRegex : digitsOnlyRegex;
-        inputField.onValueChanged.AddListener(delegate (string _name)
+        inputField.onValueChanged.AddListener(delegate (string _text)
             {
-                if (_name.Length.Equals(0))
+                if (_text.Length.Equals(0))
                 {
                     inputField.text = string.Empty;
                     return;
@@ -56,14 +56,14 @@ public class InputFieldCustomValidation : BaseMonoBehaviour
 
                 // The whole text is tested, so a pasted string or a character typed mid-text is
                 // checked too.
-                if (temp_regex.IsMatch(_name))
+                if (temp_regex.IsMatch(_text))
                 {
                     return;
                 }
 
                 // Setting text fires onValueChanged again; the shortened string is then checked
                 // again, until what is left is valid.
-                inputField.text = _name.Remove(_name.Length - 1);
+                inputField.text = _text.Remove(_text.Length - 1);
             }
         );
     }

@@ -126,18 +126,18 @@ public class PreLevelManager : BaseMonoBehaviour
         {
             case AbstractPanelType.DialoguePanel:
 
-                Coroutine characterCanvasGroup = null;
+                Coroutine characterCanvasGroupCoroutine = null;
 
                 // The character fades in again if its sprite changed, or if the previous panel was
                 // an information panel, which had hidden it.
                 if(repo.dialogues.characterImage.sprite.name != sprite.name ||
                     (Counter != 0 && repo.database.levels[ServerPattern.Invoke<TemporaryData>(PlayerDataTopics.GetTemporaryData).currentLevel].panels[Counter - 1].panelType == AbstractPanelType.InformationPanel) )
-                    characterCanvasGroup = repo.dialogues.characterCanvasGroup.Activate(0.2f);
+                    characterCanvasGroupCoroutine = repo.dialogues.characterCanvasGroup.Activate(0.2f);
     
 
                 repo.dialogues.characterImage.sprite = sprite;
 
-                Coroutine dialogueCanvasGroup = repo.dialogues.dialogueCanvasGroup.Activate(0.2f);
+                Coroutine dialogueCanvasGroupCoroutine = repo.dialogues.dialogueCanvasGroup.Activate(0.2f);
 
                 // "$NAME" is replaced by the stored player name, which is empty when game services
                 // were not initialised.
@@ -145,17 +145,17 @@ public class PreLevelManager : BaseMonoBehaviour
                     panel.dialogueContent.Replace("$NAME", ServerPattern.Invoke<PermanentData>(PlayerDataTopics.GetPermanentData).PlayerName),
                     0.008f);
 
-                yield return UtilitiesGen.WaitAllCoroutines(characterCanvasGroup, dialogueCanvasGroup, textCoroutine);
+                yield return UtilitiesGen.WaitAllCoroutines(characterCanvasGroupCoroutine, dialogueCanvasGroupCoroutine, textCoroutine);
 
             break;
             default:
 
                 // Each level uses the particle entry at twice its level number, e.g. level 3 reads
                 // entry 6, so the database needs at least 2 * level + 1 entries.
-                int currentLevel = ServerPattern.Invoke<TemporaryData>(PlayerDataTopics.GetTemporaryData).currentLevel * 2;
-                repo.particles.name.text = repo.particles.database.particles[currentLevel].particleName;
-                repo.particles.image.sprite = repo.particles.database.particles[currentLevel].particleSprite;
-                repo.particles.description.text = repo.particles.database.particles[currentLevel].particleDescription;
+                int particleIndex = ServerPattern.Invoke<TemporaryData>(PlayerDataTopics.GetTemporaryData).currentLevel * 2;
+                repo.particles.name.text = repo.particles.database.particles[particleIndex].particleName;
+                repo.particles.image.sprite = repo.particles.database.particles[particleIndex].particleSprite;
+                repo.particles.description.text = repo.particles.database.particles[particleIndex].particleDescription;
                 yield return repo.particles.canvasGroup.Activate(0.2f);
 
             break;

@@ -239,14 +239,14 @@ public class SpawnGenerator : BaseMonoBehaviour
 
             // Particle type maps to a pool tag by enum conversion, so both enums must keep
             // matching names.
-            ObjectPoolerTag CurrentTag = CustomLibrary.UtilitiesGen.EnumConverter<ObjectPoolerTag>(spawns[i].type);
+            ObjectPoolerTag currentTag = CustomLibrary.UtilitiesGen.EnumConverter<ObjectPoolerTag>(spawns[i].type);
 
-            if (CurrentTag == ObjectPoolerTag.None)
+            if (currentTag == ObjectPoolerTag.None)
             {
                 Debug.LogError("Next object tag cannot be 'None'\n");
             }
 
-            EventManager.ServerPattern.Invoke<ObjectPoolerTag, Vector2>(ObjectPoolerTopics.Spawn, CurrentTag, GetRandomSpawnPosition(CurrentTag));
+            EventManager.ServerPattern.Invoke<ObjectPoolerTag, Vector2>(ObjectPoolerTopics.Spawn, currentTag, GetRandomSpawnPosition(currentTag));
         }
     }
 

@@ -116,10 +116,10 @@ public class SurveyManager : BaseMonoBehaviour
 
             // ScoreLevels is cloned, changed and assigned back rather than edited in place. For
             // example 120 becomes 420 after the 300 bonus.
-            var temp_local = ServerPattern.Invoke<PermanentData>(PlayerDataTopics.GetPermanentData).ScoreLevels.DeepClone();
+            var temp_scoreLevels = ServerPattern.Invoke<PermanentData>(PlayerDataTopics.GetPermanentData).ScoreLevels.DeepClone();
             // This index is currentLevel without the - 1 used for SurveysCompleted and URL.
-            temp_local[ServerPattern.Invoke<TemporaryData>(PlayerDataTopics.GetTemporaryData).currentLevel] += SURVEY_SCORE;
-            ServerPattern.Invoke<PermanentData>(PlayerDataTopics.GetPermanentData).ScoreLevels = temp_local;
+            temp_scoreLevels[ServerPattern.Invoke<TemporaryData>(PlayerDataTopics.GetTemporaryData).currentLevel] += SURVEY_SCORE;
+            ServerPattern.Invoke<PermanentData>(PlayerDataTopics.GetPermanentData).ScoreLevels = temp_scoreLevels;
         }
 
         yield return new WaitForSeconds(0.75f);
