@@ -59,8 +59,8 @@ public class CountdownManager : BaseMonoBehaviour
                 yield return new WaitWhile(() => Package.EventManager.ServerPattern.Invoke<bool>(PauseTopics.GetIsPausedValue));
             }
 
-            // Integer division already truncates: i = 90 shows "1:30", i = 5 shows "0:05".
-            repo.timeText.text = string.Format("{0:0}:{1:00}", Mathf.FloorToInt(i / 60), Mathf.FloorToInt(i % 60));
+            // Minutes and seconds: i = 90 shows "1:30", i = 5 shows "0:05".
+            repo.timeText.text = string.Format("{0:0}:{1:00}", i / 60, i % 60);
             // Realtime wait ignores Time.timeScale, so pausing relies on the check above rather
             // than time scale.
             yield return new WaitForSecondsRealtime(1);

@@ -52,9 +52,7 @@ public class GameManager : BaseMonoBehaviour {
     }
 
     IEnumerator StartGameCO(float _seconds) {
-        // The check reads the field while the wait uses the argument; both are startWaitTime from
-        // every shown caller.
-        if (!Mathf.Approximately(0, startWaitTime))
+        if (!Mathf.Approximately(0, _seconds))
             yield return new WaitForSecondsRealtime(_seconds);
 
         // Countdown and spawning start only after the canvas has fully faded in.

@@ -37,7 +37,7 @@ public class GameParticleManager : BaseMonoBehaviour
                 LockParticleTab();
             }
         }
-        else if((int)particleName > ((EventManager.ServerPattern.Invoke<PermanentData>(PlayerDataTopics.GetPermanentData).LastLevelUnlocked * 2f) + 1f))
+        else if((int)particleName > ((EventManager.ServerPattern.Invoke<PermanentData>(PlayerDataTopics.GetPermanentData).LastLevelUnlocked * 2) + 1))
         {
             LockParticleTab();
         }

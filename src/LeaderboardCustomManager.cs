@@ -71,10 +71,9 @@ public class LeaderboardCustomManager : BaseMonoBehaviour
 
         // Retrieve remote total accumulated score. It comes back after this call has returned, so
         // the comparison and the report run in its callback; a null score means none was reported.
-        GameServices.LoadLocalUserScore(GetLeaderboardName(), (_message, _score) =>
+        GameServices.LoadLocalUserScore(GetLeaderboardName(), (_message, remoteTotalScore) =>
         {
-            Debug.Log($"[REMOTE] Message: {_message}\n{_score?.userID} score: {_score?.value}");
-            IScore remoteTotalScore = _score;
+            Debug.Log($"[REMOTE] Message: {_message}\n{remoteTotalScore?.userID} score: {remoteTotalScore?.value}");
 
             if (remoteTotalScore != null)
             {
@@ -127,11 +126,7 @@ public class LeaderboardCustomManager : BaseMonoBehaviour
 
     string GetLeaderboardName()
     {
-        string leaderboardName = string.Empty;
-
-        leaderboardName = "Leaderboard-Score-ASMA-Game-Over";
-
-        return leaderboardName;
+        return "Leaderboard-Score-ASMA-Game-Over";
     }
 
     /// <summary>

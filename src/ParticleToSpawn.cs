@@ -194,7 +194,7 @@ public class ParticleToSpawn : MonoBehaviour, IPooledObject, IPointerDownHandler
         StopCoroutine(myCoroutine);
         // The feedback rises from here, so it is put back here when the particle returns to the pool.
         Vector2 temp_feedbackOffsetMax = repo.feedbackText.rectTransform.offsetMax;
-        repo.myImage.enabled                                                                                         = false;
+        repo.myImage.enabled = false;
         repo.expolsionCanvasGroup.gameObject.SetActive(true);
         repo.expolsionCanvasGroup.alpha = 1;
 
@@ -206,7 +206,7 @@ public class ParticleToSpawn : MonoBehaviour, IPooledObject, IPointerDownHandler
 
         //Reset state
         MakeAvailableToSpawn();
-        repo.myImage.enabled                                                                           = true;
+        repo.myImage.enabled = true;
         // Resets the explosion scale to zero so the scale-in on the next tap starts from nothing.
         repo.expolsionCanvasGroup.gameObject.GetComponent<RectTransform>().localScale = new Vector3(0, 0, 1);
         repo.feedbackText.rectTransform.offsetMax = temp_feedbackOffsetMax;

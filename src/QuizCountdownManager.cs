@@ -64,10 +64,9 @@ public class QuizCountdownManager : BaseMonoBehaviour
             // time.
             step += Time.deltaTime / _seconds;
             barImage.fillAmount = Mathf.Lerp(1f, 0f, step);
-            // Warning threshold is seven seconds before the end: with seconds = 20, the clip
-            // starts once step reaches 1 - 7/20 = 0.65. It compares against the field seconds, not
-            // _seconds, and plays at most once per run.
-            if (step >= 1f - (7 / (float)seconds) && !timeClipHasBeenPlayed)
+            // Warning threshold is seven seconds before the end: with _seconds = 20, the clip
+            // starts once step reaches 1 - 7/20 = 0.65, and plays at most once per run.
+            if (step >= 1f - (7 / _seconds) && !timeClipHasBeenPlayed)
             {
                 timeClipHasBeenPlayed = true;
                 mySource.Play();

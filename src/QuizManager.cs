@@ -143,7 +143,7 @@ public class QuizManager : BaseMonoBehaviour
         EventManager.ServerPattern.Invoke(QuizCountdownTopics.StopCountdown);
 
         // Yellow marks the pick for half a second before it is recoloured green or red.
-        EventManager.ServerPattern.Invoke<Color>(UtilitiesGen.BuildString(new System.IConvertible[] { AnswerTopics.ChangeColor_, _index }), Color.yellow);
+        EventManager.ServerPattern.Invoke<Color>(UtilitiesGen.BuildString(AnswerTopics.ChangeColor_, _index), Color.yellow);
 
         yield return new WaitForSeconds(.5f);
 
@@ -155,14 +155,14 @@ public class QuizManager : BaseMonoBehaviour
         {
             NumberCorrectAnswers++;
 
-            EventManager.ServerPattern.Invoke<Color>(UtilitiesGen.BuildString(new System.IConvertible[] { AnswerTopics.ChangeColor_, _index }), Color.green);
+            EventManager.ServerPattern.Invoke<Color>(UtilitiesGen.BuildString(AnswerTopics.ChangeColor_, _index), Color.green);
             EventManager.ServerPattern.Invoke(QuizQuestionTopics.ShowAnswerFeedback, CORRECT_ANSWER_FEEDBACK + correctAnswerScore);
 
             EventManager.ServerPattern.Invoke(SoundManagerTopics.PlayEffect, AudioClipName.CorrectAnswer);
         }
         else
         {
-            EventManager.ServerPattern.Invoke<Color>(UtilitiesGen.BuildString(new System.IConvertible[] { AnswerTopics.ChangeColor_, _index }), Color.red);
+            EventManager.ServerPattern.Invoke<Color>(UtilitiesGen.BuildString(AnswerTopics.ChangeColor_, _index), Color.red);
             EventManager.ServerPattern.Invoke(QuizQuestionTopics.ShowAnswerFeedback, WRONG_ANSWER_FEEDBACK);
 
             EventManager.ServerPattern.Invoke(SoundManagerTopics.PlayEffect, AudioClipName.WrongAnswer);
@@ -201,7 +201,7 @@ public class QuizManager : BaseMonoBehaviour
 
             //RESET ANSWER: ANSWER RESET, QUESTION CHANGE;
             if(_index != -1)
-                EventManager.ServerPattern.Invoke(UtilitiesGen.BuildString(new System.IConvertible[] { AnswerTopics.ResetImage_, _index }));
+                EventManager.ServerPattern.Invoke(UtilitiesGen.BuildString(AnswerTopics.ResetImage_, _index));
             
             // Answer and question listeners read questionCounter back through GetAnswer and
             // GetQuestion during this call, then the counter is incremented; their reading order
@@ -219,7 +219,7 @@ public class QuizManager : BaseMonoBehaviour
     {
         for (int i = 0; i < 4; i ++)
         {
-            EventManager.ServerPattern.Invoke<bool>(UtilitiesGen.BuildString(new System.IConvertible[] { AnswerTopics.ManageInteraction_, i }), _value);
+            EventManager.ServerPattern.Invoke<bool>(UtilitiesGen.BuildString(AnswerTopics.ManageInteraction_, i), _value);
         }
     }
 
@@ -227,7 +227,7 @@ public class QuizManager : BaseMonoBehaviour
     {
         for (int i = 0; i < 4; i++)
         {
-            EventManager.ServerPattern.Invoke(UtilitiesGen.BuildString(new System.IConvertible[] { AnswerTopics.ChangeAnswer_, i }));
+            EventManager.ServerPattern.Invoke(UtilitiesGen.BuildString(AnswerTopics.ChangeAnswer_, i));
         }
 
         EventManager.ServerPattern.Invoke(QuizQuestionTopics.ChangeQuestion);

@@ -33,7 +33,7 @@ public class SoundButton : BaseMonoBehaviour
     {
         // Initialization runs once per component; each run adds another click listener, so a
         // second call would play the sound twice per click.
-        base.PreInitialization();
+        base.Initialization();
 
         //Get button reference
         Button _button = GetComponent<Button>();

@@ -161,9 +161,6 @@ public class SpawnGenerator : BaseMonoBehaviour
                 classes.Add(new SpawnClass(ParticleToSpawn.ParticleTypeEnum.BadParticle, 90 - (i * timeLength) - (spawnsLength * (j + 1))));
             }
 
-
-            timeLength = 90f / repo.database.timeLapses.Length;
-
             spawnsLength = timeLength / (repo.database.timeLapses[i].goodParticles + 1);
 
             for (int j = 0; j < repo.database.timeLapses[i].goodParticles; j++)
@@ -173,10 +170,7 @@ public class SpawnGenerator : BaseMonoBehaviour
 
             // Sorted inside each stage only; overall order holds while later stages have lower
             // times.
-            var orderedList = classes.OrderByDescending(_class => _class.spawnTime);
-            SpawnClass[] list = orderedList.ToArray();
-
-            newList.AddRange(list);
+            newList.AddRange(classes.OrderByDescending(_class => _class.spawnTime));
         }
 
         //returning ordered spawns

@@ -20,7 +20,6 @@ public class SplashManager : MonoBehaviour
         float temp_step = 0;
         yield return new WaitForSeconds(waitSeconds);
 
-        temp_step = 0;
         while (temp_step < 1)
         {
             // The step grows by elapsed time / fadeTime, so with 0.25 s the alpha goes from 1 to 0
