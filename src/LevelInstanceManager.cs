@@ -41,9 +41,7 @@ public class LevelInstanceManager : BaseMonoBehaviour
         {
             // Each button's own instance is captured for the scene load; the click handler checks
             // unlocked when it runs, so a locked level ignores clicks.
-            int copyI = i;
-
-            Button myButton = repo.myButtons[copyI];
+            Button myButton = repo.myButtons[i];
             repo.myButtons[i].onClick.AddListener(() =>
             {
                 if (!unlocked)
