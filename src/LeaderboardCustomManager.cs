@@ -1,7 +1,6 @@
 using UnityEngine;
 using Package.CustomLibrary;
 using Package.EventManager.Implementation.ServerPattern;
-using UnityEngine.SocialPlatforms;
 using UnityEngine.UI;
 using EasyMobile;
 
